@@ -1,4 +1,4 @@
-using com.galnotia.sw.core.system.Cache;
+using static com.galnotia.sw.core.system.Cache;
 using com.galnotia.sw.model.client.system;
 using com.galnotia.sw.model.local.morpheus;
 using Newtonsoft.Json;

@@ -56,7 +56,7 @@ namespace com.galnotia.sw.client.proxy.standard.core.system
                 }
 
                 var appUrl = await Server.ResolveAppUrlAsync(AppUrl);
-                return await Server.DoHttpPostBooleanAsync($"{appUrl}/logout/{Server.Session.Id.ToString(Server.MediaGuidFormat)}");
+                return await Server.DoHttpPostBooleanAsync($"{appUrl}/logout/{Server.Session.Id.ToString(Server.MediaGuidFormat)}", null);
             }
             catch (Exception)
             {

@@ -1,0 +1,7 @@
+namespace com.galnotia.sw.model.client.system
+{
+    public class Mandate : BaseClass
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.galnotia.sw.model.core.system
+{
+    public class Language : BaseClass
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.galnotia.sw.model.local.hannibal
+{
+    public class Report : BaseClass
+    {
+        public string Name { get; set; }
+    }
+}
