@@ -84,6 +84,7 @@ namespace com.galnotia.sw.client.proxy.standard
                 if (Result == Guid.Empty)
                     throw new Exception("Error in login");
 
+                await SetSessionAsync(new Session() { Id = Result, IsAuthenticated = true });
                 return true;
             }
             catch (Exception)

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace BackEnd
+{
+    /// <summary>
+    /// The stand-in's state, in memory: users, live sessions and one list per model type.
+    /// </summary>
+    public class Store
+    {
+        public List<User> Users { get; }
+        public Dictionary<Guid, User> Sessions { get; } = new Dictionary<Guid, User>();
+        private readonly Dictionary<Type, object> Lists = new Dictionary<Type, object>();
+
+        public Store(string UsersFile)
+        {
+            Users = JsonSerializer.Deserialize<List<User>>(File.ReadAllText(UsersFile), new JsonSerializerOptions(JsonSerializerDefaults.Web));
+        }
+
+        public List<T> Of<T>()
+        {
+            if (!Lists.TryGetValue(typeof(T), out object Items))
+                Lists[typeof(T)] = Items = new List<T>();
+            return (List<T>)Items;
+        }
+    }
+}
