@@ -1,8 +1,10 @@
 using com.galnotia.sw.model.client.system;
 using com.galnotia.sw.model.core.system;
+using com.galnotia.sw.model.local.morpheus;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Threading.Tasks;
 
 namespace com.galnotia.sw.client.proxy.standard.example
@@ -27,6 +29,13 @@ namespace com.galnotia.sw.client.proxy.standard.example
             Console.WriteLine($"Languages: {string.Join(", ", (await Languages.GetAllAsync()).Select(x => x.Name))}");
             Console.WriteLine($"Languages starting with G: {string.Join(", ", (await Languages.GetAsync(x => x.Name.StartsWith("G"))).Select(x => x.Name))}");
             Console.WriteLine($"Mandates: {string.Join(", ", (await new Server().GetMandateAsync()).Select(x => x.Name))}");
+
+            Directory Directory = new Directory { Id = Guid.NewGuid(), Name = "Letters" };
+            Console.WriteLine($"Add directory: {await new local.morpheus.Directory().AddAsync(Directory)}");
+            local.morpheus.Dox Doxs = new local.morpheus.Dox();
+            Dox Uploaded = await Doxs.UploadFileAsync(Encoding.UTF8.GetBytes("Hello from the example"), "hello.txt", new DoxInput { DirectoryId = Directory.Id });
+            DoxFile File = await Doxs.GetFileOriginalByDoxIdAsync(Uploaded.Id);
+            Console.WriteLine($"Read back {File.FileName}: {Encoding.UTF8.GetString(File.Data)}");
             Console.WriteLine($"Logout: {await Server.LogoutAsync()}");
         }
     }

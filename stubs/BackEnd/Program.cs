@@ -59,6 +59,8 @@ namespace BackEnd
             EntityRoutes.Map<DoxQueued>(Api, "/sw/local/morpheus/doxqueued", Store);
             EntityRoutes.Map<DoxStatus>(Api, "/sw/local/morpheus/doxstatus", Store);
             EntityRoutes.Map<DoxType>(Api, "/sw/local/morpheus/doxtype", Store);
+            DirectoryRoutes.Map(Api.MapGroup("/sw/local/morpheus/directory"), Store);
+            DoxRoutes.Map(Api.MapGroup("/sw/local/morpheus/dox"), Store);
             return App;
         }
     }

@@ -1,3 +1,4 @@
+using com.galnotia.sw.model.local.morpheus;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,12 +7,16 @@ using System.Text.Json;
 namespace BackEnd
 {
     /// <summary>
-    /// The stand-in's state, in memory: users, live sessions and one list per model type.
+    /// The stand-in's state, in memory: users, live sessions, one list per model type, the files
+    /// by Dox Id, the directories' saved grid orders and the e-mails it was asked to send.
     /// </summary>
     public class Store
     {
         public List<User> Users { get; }
         public Dictionary<Guid, User> Sessions { get; } = new Dictionary<Guid, User>();
+        public Dictionary<Guid, byte[]> Files { get; } = new Dictionary<Guid, byte[]>();
+        public Dictionary<Guid, List<Guid>> SortOrders { get; } = new Dictionary<Guid, List<Guid>>();
+        public List<DoxEmail> Outbox { get; } = new List<DoxEmail>();
         private readonly Dictionary<Type, object> Lists = new Dictionary<Type, object>();
 
         public Store(string UsersFile)

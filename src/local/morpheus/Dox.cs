@@ -40,14 +40,14 @@ namespace com.galnotia.sw.client.proxy.standard.local.morpheus
 
 
         /// <summary>
-        /// Replaces a document's file content by id; no file name or metadata is sent.
+        /// Replaces a document's file content by id; the id is sent as the file name, no metadata.
         /// </summary>
         public async System.Threading.Tasks.Task<Boolean> UpdateFileAsync(byte[] Data, System.Guid DoxId)
         {
             try
             {
                 string Url = string.Format("{0}/update/file/{1}", AppUrl, DoxId);
-                return await Server.DoHttpPostFileBooleanAsync(Url, Data, "", null, "");
+                return await Server.DoHttpPostFileBooleanAsync(Url, Data, DoxId.ToString(), null, "");
             }
             catch (System.Exception ex)
             {
