@@ -9,7 +9,7 @@ using System.Linq;
 namespace BackEnd
 {
     /// <summary>
-    /// The directory's own routes: saving and releasing the order of its grid.
+    /// The back end stand-in's directory routes: saving and releasing the order of its grid.
     /// </summary>
     public static class DirectoryRoutes
     {

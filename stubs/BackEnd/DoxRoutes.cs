@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 namespace BackEnd
 {
     /// <summary>
-    /// The Dox's own routes: upload, files, previews, full-text search, indexes and e-mail.
+    /// The back end stand-in's Dox routes: upload, files, previews, full-text search, indexes and e-mail.
     /// </summary>
     public static class DoxRoutes
     {

@@ -12,7 +12,7 @@ using System.Text.Json;
 namespace BackEnd
 {
     /// <summary>
-    /// The routes that every entity proxy calls, over one list of its model type.
+    /// The back end stand-in's routes that every entity proxy calls, over one list of its model type.
     /// </summary>
     public static class EntityRoutes
     {

@@ -8,7 +8,7 @@ using System.Linq;
 namespace BackEnd
 {
     /// <summary>
-    /// The session routes: ping, login, logout, change password and mandates.
+    /// The back end stand-in's session routes: ping, login, logout, change password and mandates.
     /// </summary>
     public static class SessionRoutes
     {

@@ -7,8 +7,8 @@ using System.Text.Json;
 namespace BackEnd
 {
     /// <summary>
-    /// The stand-in's state, in memory: users, live sessions, one list per model type, the files
-    /// by Dox Id, the directories' saved grid orders and the e-mails it was asked to send.
+    /// The back end stand-in's state, in memory: users, live sessions, one list per model type,
+    /// the files by Dox Id, the directories' saved grid orders and the e-mails it was asked to send.
     /// </summary>
     public class Store
     {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace BackEnd
 {
     /// <summary>
-    /// A user of the stand-in, as users.json holds it.
+    /// A user of the back end stand-in, as users.json holds it.
     /// </summary>
     public class User
     {
