@@ -306,11 +306,11 @@ namespace com.galnotia.sw.client.proxy.standard
                     MethodUrl = MethodUrl.Remove(MethodUrl.Length - 1, 1);
 
                 CacheGlobal CacheGlobal = await system.CacheGlobal.GetAsync();
-                string Url = string.Format("{0}://{1}:{2}/{3}{4}", new object[]{
+                string Url = string.Format("{0}://{1}:{2}{3}{4}", new object[]{
                     ClientConnection.Protocol,
                     ClientConnection.Hostname,
                     ClientConnection.Port,
-                    NoSessionId ? string.Empty : Session.Id.ToString(MediaGuidFormat),
+                    NoSessionId ? string.Empty : "/" + Session.Id.ToString(MediaGuidFormat),
                     MethodUrl
                 });
 

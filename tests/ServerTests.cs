@@ -1,6 +1,10 @@
 using com.galnotia.sw.model.client.system;
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -40,15 +44,33 @@ namespace com.galnotia.sw.client.proxy.standard.tests
 
             await Fixture.LoginAsync();
             Assert.True(Server.Session.IsAuthenticated);
-            Assert.True(await new Server().ChangePasswordAsync("admin", "changed"));
+            Assert.True(await new Server().ChangePasswordAsync("admin", "a/b?c%d"));
             Assert.False(await new Server().ChangePasswordAsync("admin", "other"));
-            Assert.True(await Server.LoginAsync(new Credential { Username = "admin", Password = "changed" }));
-            Assert.True(await new Server().ChangePasswordAsync("changed", "admin"));
+            Assert.True(await Server.LoginAsync(new Credential { Username = "admin", Password = "a/b?c%d" }));
+            Assert.True(await new Server().ChangePasswordAsync("a/b?c%d", "admin"));
 
             Assert.True(await Server.LogoutAsync());
             Assert.False(await Server.LogoutAsync());
             Assert.Null(await new Server().GetMandateAsync());
             Assert.Null(await new core.system.Language().GetAllAsync());
+        }
+
+        [Fact]
+        public async Task ACallWithoutSessionIdPutsTheRouteRightAfterThePort()
+        {
+            TcpListener Listener = new TcpListener(IPAddress.Loopback, 0);
+            Listener.Start();
+            await Server.SetConnectionsAsync(new List<ClientConnection> { new ClientConnection { Hostname = "127.0.0.1", Port = ((IPEndPoint)Listener.LocalEndpoint).Port } });
+            Task<bool> Call = Server.DoHttpGetBooleanAsync("/sw/core/system/session/ping/##TOKEN##", true);
+            using (TcpClient Client = await Listener.AcceptTcpClientAsync())
+            {
+                NetworkStream Stream = Client.GetStream();
+                string RequestLine = await new StreamReader(Stream).ReadLineAsync();
+                await Stream.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+                Assert.StartsWith("GET /sw/core/system/session/ping/", RequestLine);
+            }
+            Assert.True(await Call);
+            Listener.Stop();
         }
 
         [Fact]

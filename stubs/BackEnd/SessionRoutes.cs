@@ -1,6 +1,7 @@
 using com.galnotia.sw.model.client.system;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Features;
 using Microsoft.AspNetCore.Routing;
 using System;
 using System.Linq;
@@ -24,8 +25,11 @@ namespace BackEnd
                 return Id;
             });
             Group.MapPost("/logout/{id}", (Guid Id) => Store.Sessions.Remove(Id) ? Results.Ok() : Results.NotFound());
-            Group.MapGet("/changepassword/{id}/{current}/{new}", (Guid Id, string Current, string New) =>
+            Group.MapGet("/changepassword/{id}/{current}/{new}", (HttpContext Context, Guid Id) =>
             {
+                // Route values keep an escaped slash, so both passwords are unescaped from the raw path.
+                string[] Segments = Context.Features.Get<IHttpRequestFeature>().RawTarget.Split('?')[0].Split('/');
+                string Current = Uri.UnescapeDataString(Segments[^2]), New = Uri.UnescapeDataString(Segments[^1]);
                 if (!Store.Sessions.TryGetValue(Id, out User User) || User.Password != Current) return Results.StatusCode(403);
                 User.Password = New;
                 return Results.Ok();

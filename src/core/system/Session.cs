@@ -77,7 +77,7 @@ namespace com.galnotia.sw.client.proxy.standard.core.system
                 }
 
                 var appUrl = await Server.ResolveAppUrlAsync(AppUrl);
-                return await Server.DoHttpGetBooleanAsync($"{appUrl}/changepassword/{Server.Session.Id.ToString(Server.MediaGuidFormat)}/{PasswordCurrent}/{PasswordNew}");
+                return await Server.DoHttpGetBooleanAsync($"{appUrl}/changepassword/{Server.Session.Id.ToString(Server.MediaGuidFormat)}/{Uri.EscapeDataString(PasswordCurrent)}/{Uri.EscapeDataString(PasswordNew)}");
             }
             catch (Exception)
             {
