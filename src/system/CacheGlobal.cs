@@ -18,6 +18,11 @@ namespace com.galnotia.sw.client.proxy.standard.system
         /// </summary>
         private const String CACHEGLOBALFILE = "com.galnotia.sw.client.proxy.standard";
 
+        /// <summary>
+        /// Lets one caller at a time test the cache and run Init on it.
+        /// </summary>
+        private static readonly object InitLock = new object();
+
         
 
 
@@ -142,12 +147,16 @@ namespace com.galnotia.sw.client.proxy.standard.system
 			try
 			{
 				// Lazily initialises when the cached entry is absent or has no connections, so the
-				// first Get may read or write the settings file.
-				if(Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>() == null || Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>().ClientConnections == null || Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>().ClientConnections?.Count < 1)
+				// first Get may read or write the settings file. One caller at a time, as Init empties
+				// the shared cache before it fills it again.
+				lock (InitLock)
 				{
-					if(!Init()) throw new Exception("CacheGlobal could not be created");
+					if(Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>() == null || Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>().ClientConnections == null || Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>().ClientConnections?.Count < 1)
+					{
+						if(!Init()) throw new Exception("CacheGlobal could not be created");
+					}
+					return Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>();
 				}
-				return Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>();
 			}
 			catch (Exception ex)
 			{
@@ -164,10 +173,14 @@ namespace com.galnotia.sw.client.proxy.standard.system
 		{
 			try
 			{
-				// Same emptiness test as Get, but returns only whether the cache is usable.
-				if(Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>() == null || Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>().ClientConnections == null || Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>().ClientConnections?.Count < 1)
+				// Same emptiness test as Get, under the same lock, but returns only whether the cache
+				// is usable.
+				lock (InitLock)
 				{
-					if(!Init()) throw new Exception("CacheGlobal could not be created");
+					if(Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>() == null || Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>().ClientConnections == null || Cache.Keys.Get<com.galnotia.sw.model.client.system.CacheGlobal>().ClientConnections?.Count < 1)
+					{
+						if(!Init()) throw new Exception("CacheGlobal could not be created");
+					}
 				}
 				return true;
 			}
