@@ -410,7 +410,7 @@ namespace com.galnotia.sw.client.proxy.standard
                             HttpResponseMessage Result = await HttpClient.GetAsync(await ResolveUrlAsync(MethodUrl, ClientConnection, NoSessionId));
                             // Only a 200 response counts as success. Any other status returns
                             // false without trying further connections.
-                            return Result.StatusCode != HttpStatusCode.OK ? false : true;
+                            return Result.StatusCode == HttpStatusCode.OK;
                         }
                     }
                     catch (Exception Ex)
@@ -455,7 +455,7 @@ namespace com.galnotia.sw.client.proxy.standard
                             if (Data == null)
                             {
                                 HttpResponseMessage Result = await HttpClient.PostAsync(await ResolveUrlAsync(MethodUrl, ClientConnection, NoSessionId), null);
-                                return Result.StatusCode != HttpStatusCode.OK ? false : true;
+                                return Result.StatusCode == HttpStatusCode.OK;
                             }
 
                             // The payload is serialized with default Newtonsoft settings. The
@@ -467,7 +467,7 @@ namespace com.galnotia.sw.client.proxy.standard
                                 StringContent.Headers.ContentType = new MediaTypeHeaderValue(MediaTypeHeader);
 
                                 HttpResponseMessage Result = await HttpClient.PostAsync(await ResolveUrlAsync(MethodUrl, ClientConnection, NoSessionId), StringContent);
-                                return Result.StatusCode != HttpStatusCode.OK ? false : true;
+                                return Result.StatusCode == HttpStatusCode.OK;
                             }
                         }
                     }
@@ -708,7 +708,7 @@ namespace com.galnotia.sw.client.proxy.standard
                                     MultipartFormDataContent.Add(new StringContent(JsonConvert.SerializeObject(Data)), DataName);
 
                                 HttpResponseMessage Result = await HttpClient.PostAsync(await ResolveUrlAsync(MethodUrl, ClientConnection, NoSessionId), MultipartFormDataContent);
-                                return Result.StatusCode != HttpStatusCode.OK ? false : true;
+                                return Result.StatusCode == HttpStatusCode.OK;
                             }
                         }
                     }
