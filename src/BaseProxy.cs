@@ -61,7 +61,7 @@ namespace com.galnotia.sw.client.proxy.standard {
         
         public virtual async Task<IList<T>> GetAsync(Expression Expression) {
             try {
-                if((object)Expression == null) return null;
+                if(Expression == null) return null;
                 if(String.IsNullOrWhiteSpace(Expression.ExpressionString)) return null;
                 // This overwrites the Type on the caller's own Expression object. After the call
                 // it stays Certainly even if the caller set something else.
@@ -97,7 +97,7 @@ namespace com.galnotia.sw.client.proxy.standard {
         
         public virtual async Task<T> GetOneAsync(Expression Expression) {
             try {
-                if((object)Expression == null) return default(T);
+                if(Expression == null) return default(T);
                 if(String.IsNullOrWhiteSpace(Expression.ExpressionString)) return default(T);
                 // This sets Type on the caller's instance, as GetAsync does, so the caller sees
                 // the change.
@@ -130,7 +130,7 @@ namespace com.galnotia.sw.client.proxy.standard {
         /// </summary>
         public virtual async Task<object> GetQueryAsync(Expression Expression) {
             try {
-                if((object)Expression == null) return null;
+                if(Expression == null) return null;
                 if(String.IsNullOrWhiteSpace(Expression.ExpressionString)) return null;
                 // This sets Type on the caller's instance, as GetAsync does.
                 Expression.Type = ExpressionType.Certainly;
@@ -183,7 +183,7 @@ namespace com.galnotia.sw.client.proxy.standard {
         
         public virtual async Task<bool> RemoveAsync(Expression Expression) {
             try {
-                if((object)Expression == null) return false;
+                if(Expression == null) return false;
                 if(String.IsNullOrWhiteSpace(Expression.ExpressionString)) return false;
                 // This sets Type on the caller's instance. A filter the caller already built is
                 // sent as Certainly.
