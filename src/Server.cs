@@ -175,8 +175,7 @@ namespace com.galnotia.sw.client.proxy.standard
                 if (Session == null || !Session.IsAuthenticated)
                     throw new Exception("No valid Session found");
 
-                List<Mandate> Result = await new core.system.Session().GetMandateAsync();
-                return Result;
+                return await new core.system.Session().GetMandateAsync();
             }
             catch (Exception)
             {
@@ -305,14 +304,12 @@ namespace com.galnotia.sw.client.proxy.standard
                 if (MethodUrl.EndsWith("/") || MethodUrl.EndsWith("\\"))
                     MethodUrl = MethodUrl.Remove(MethodUrl.Length - 1, 1);
 
-                CacheGlobal CacheGlobal = await system.CacheGlobal.GetAsync();
-                string Url = string.Format("{0}://{1}:{2}{3}{4}", new object[]{
+                string Url = string.Format("{0}://{1}:{2}{3}{4}",
                     ClientConnection.Protocol,
                     ClientConnection.Hostname,
                     ClientConnection.Port,
                     NoSessionId ? string.Empty : "/" + Session.Id.ToString(MediaGuidFormat),
-                    MethodUrl
-                });
+                    MethodUrl);
 
                 // The token placeholder is replaced after the whole URL is assembled, so
                 // "##TOKEN##" works anywhere in the method path. It uses the same Guid format as
@@ -461,8 +458,7 @@ namespace com.galnotia.sw.client.proxy.standard
                             // The payload is serialized with default Newtonsoft settings. The
                             // content type comes from MediaTypeHeader, which must be a valid media
                             // type or the header assignment throws.
-                            string Stringify = JsonConvert.SerializeObject(Data);
-                            using (StringContent StringContent = new StringContent(Stringify))
+                            using (StringContent StringContent = new StringContent(JsonConvert.SerializeObject(Data)))
                             {
                                 StringContent.Headers.ContentType = new MediaTypeHeaderValue(MediaTypeHeader);
 
@@ -580,8 +576,7 @@ namespace com.galnotia.sw.client.proxy.standard
                                 return JsonConvert.DeserializeObject<TE>(ResultContent);
                             }
 
-                            string StringEntity = JsonConvert.SerializeObject(Data);
-                            using (StringContent StringContent = new StringContent(StringEntity))
+                            using (StringContent StringContent = new StringContent(JsonConvert.SerializeObject(Data)))
                             {
                                 StringContent.Headers.ContentType = new MediaTypeHeaderValue(MediaTypeHeader);
 

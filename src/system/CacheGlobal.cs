@@ -216,8 +216,7 @@ namespace com.galnotia.sw.client.proxy.standard.system
 
 				// Returns Entity.Write's result; the cache entry stays added even when writing
 				// fails.
-				Boolean ret = Entity.Write(cacheGlobal, CACHEGLOBALFILE);
-				return ret;
+				return Entity.Write(cacheGlobal, CACHEGLOBALFILE);
 			}
 			catch (Exception ex)
 			{
