@@ -26,9 +26,9 @@ namespace com.galnotia.sw.client.proxy.standard.data
 				var properties = ConnectionString.Split(';');
 				// Matching is by prefix and case-sensitive, so key "Data" also matches
 				// "Database=x".
-				var databaseName = properties.Where(x => x.StartsWith(Key, StringComparison.InvariantCulture));
+				var matchingProperties = properties.Where(x => x.StartsWith(Key, StringComparison.InvariantCulture));
 
-				if (databaseName == null || !databaseName.Any()) throw new ArgumentException(string.Format("Connection string doesn't contain a {0} property.", Key));
+				if (matchingProperties == null || !matchingProperties.Any()) throw new ArgumentException(string.Format("Connection string doesn't contain a {0} property.", Key));
 				else
 				{
 					// SingleOrDefault throws when two entries share the prefix, which also yields
